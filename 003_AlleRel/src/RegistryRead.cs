@@ -1,0 +1,55 @@
+using Microsoft.Win32;
+
+namespace AlleRel
+{
+    /// <summary>
+    /// Reads the hotspot policy key under HKLM. Neither method closes the opened key.
+    /// </summary>
+    class RegistryRead
+    {
+        public bool IsEvritraIcsAllowed()
+        {
+            bool retVal = false;
+
+            RegistryKey baseKey = Registry.LocalMachine;
+
+            RegistryKey subKey = baseKey.OpenSubKey("SOFTWARE\\Policies\\Evritra\\MobileHotspot");
+
+            // No policy key means no policy has been set, so sharing is allowed.
+            if (subKey == null)
+            {
+                retVal = true;
+                return retVal;
+            }
+            else
+            {
+                // A missing DisableSoftAP value converts to false, which leaves sharing allowed.
+                retVal = System.Convert.ToBoolean(subKey.GetValue("DisableSoftAP"));
+                return (!retVal);
+            }
+        }
+
+        public bool IsCarrierInhibit()
+        {
+            bool retVal = false;
+
+            RegistryKey baseKey = Registry.LocalMachine;
+
+            RegistryKey subKey = baseKey.OpenSubKey("SOFTWARE\\Policies\\Evritra\\MobileHotspot");
+
+            // With no policy key this still reports the carrier as inhibiting.
+            if (subKey == null)
+            {
+                retVal = true;
+                return retVal;
+            }
+            else
+            {
+                // The value name is read exactly as spelled here; a missing value converts to
+                // false.
+                retVal = System.Convert.ToBoolean(subKey.GetValue("InihibitSoftAPICS"));
+                return retVal;
+            }
+        }
+    }
+}

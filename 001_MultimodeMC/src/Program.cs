@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Reflection;
 using System.Collections.Generic;
-using Lenovo.QualityStats;
+using Evritra.QualityStats;
 
 namespace MultimodeMC
 {
@@ -48,11 +48,11 @@ namespace MultimodeMC
             }
             
 
-            LenovoQualityStats _qualityStats = null;
+            EvritraQualityStats _qualityStats = null;
             if (_qualityStats == null)
             {
                 
-                _qualityStats = new LenovoQualityStats(
+                _qualityStats = new EvritraQualityStats(
                     Constants.szMultimodeAppName,
                     _szVersion,
                     Constants.szInstallFolder,

@@ -37,10 +37,10 @@ namespace AlleRel
 
             RegistryKey subKey = baseKey.OpenSubKey("SOFTWARE\\Policies\\Evritra\\MobileHotspot");
 
-            // With no policy key this still reports the carrier as inhibiting.
+            // No policy key means no policy has been set, so the carrier inhibits nothing.
             if (subKey == null)
             {
-                retVal = true;
+                retVal = false;
                 return retVal;
             }
             else

@@ -157,7 +157,7 @@ namespace LocationAwareness.LocationAwarenessLib.COM
                     });
             // The registry write runs on a worker task and is not awaited, so the caller gets true
             // before the change is applied and even if it later fails.
-            var task = new Task(onThread);
+            var task = new System.Threading.Tasks.Task(onThread);
             task.Start();
 
 

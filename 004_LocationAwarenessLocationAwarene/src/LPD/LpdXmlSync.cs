@@ -2,15 +2,12 @@ using System;
 using System.IO;
 using System.Xml;
 using LocationAwareness.LocationAwarenessLib.Logging;
-using LocationAwareness.LocationAwarenessLib.Exceptions;
 using System.Windows;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using System.Diagnostics;
 using LocationAwareness.LocationAwarenessLib.Utility;
 using LocationAwareness.LocationAwarenessLib.COM;
-using LocationAwareness.LocationAwarenessLib.Utility.Process;
-using LocationAwareness.LocationAwarenessLib.Globals;
 using LocationAwareness.LocationAwarenessLib.Resources;
 
 
@@ -91,6 +88,7 @@ namespace LocationAwareness.LocationAwarenessLib.LPD
 		private FileSystemWatcher mFilewatcher;
         private String mSourceFolder = String.Empty;
         private bool mIsSyncRunning = false;
+        private readonly object mSyncLock = new object();
 		/// <summary>
 		/// This name is the watcher filter. SyncFiles and GetLpd build their paths from the same
 		/// literal, so all three must agree.
@@ -291,48 +289,53 @@ namespace LocationAwareness.LocationAwarenessLib.LPD
         /// </summary>
         private void SyncFiles()
         {
-            try
+            // Watcher events can be raised on several threads at once: one sync runs at a time,
+            // so a copy is not cut short by another one.
+            lock (this.mSyncLock)
             {
-                String syncing_target = CommonLPD.XML_PATH;
-
-                // Source in LocalState
-                String syncing_source = FileTools.AddBackslash(this.mSourceFolder) + "common_lpd.xml";
-
-                // A missing source is not an error. The target is left untouched.
-                if (!FileTools.FileExists(syncing_source))
+                try
                 {
-                    LOG.Debug("Can't find source: " + syncing_source);
-                    return;
+                    String syncing_target = CommonLPD.XML_PATH;
+
+                    // Source in LocalState
+                    String syncing_source = FileTools.AddBackslash(this.mSourceFolder) + "common_lpd.xml";
+
+                    // A missing source is not an error. The target is left untouched.
+                    if (!FileTools.FileExists(syncing_source))
+                    {
+                        LOG.Debug("Can't find source: " + syncing_source);
+                        return;
+                    }
+
+                    FileSync.FileCopy(syncing_source, syncing_target);
+
+                    //
+                    // Update Version in LPD
+                    //
+                    CommonLpdXml xml = new CommonLpdXml(syncing_target);
+
+                    LOG.Debug(xml.ToString());
+
+                    String evritraServiceVersion = InterpretCommand.GetLTMVersion();
+                    String serviceVersion = xml.GetServiceVersion();
+
+                    // Version data is written back only when it differs from the installed version, so
+                    // an unchanged file is not rewritten on every sync.
+                    if (serviceVersion != evritraServiceVersion)
+                    {
+                        LOG.Debug("Updating version: " + syncing_source);
+                        xml.SetServiceVersion(evritraServiceVersion);
+
+                        // Serialize content to file
+                        CommonLpdXml.Serialize(syncing_source, xml);
+                    }
                 }
-
-                FileSync.FileCopy(syncing_source, syncing_target);
-
-                //
-                // Update Version in LPD
-                //
-                CommonLpdXml xml = new CommonLpdXml(syncing_target);
-
-                LOG.Debug(xml.ToString());
-
-                String evritraServiceVersion = InterpretCommand.GetLTMVersion();
-                String serviceVersion = xml.GetServiceVersion();
-
-                // Version data is written back only when it differs from the installed version, so
-                // an unchanged file is not rewritten on every sync.
-                if (serviceVersion != evritraServiceVersion)
+                catch (Exception e)
                 {
-                    LOG.Debug("Updating version: " + syncing_source);
-                    xml.SetServiceVersion(evritraServiceVersion);
-
-                    // Serialize content to file
-                    CommonLpdXml.Serialize(syncing_source, xml);
+                    // Copy and version errors are only logged, so a failed sync leaves the target as
+                    // it was before the failing step.
+                    LOG.Debug(e.ToString());
                 }
-            }
-            catch (Exception e)
-            {
-                // Copy and version errors are only logged, so a failed sync leaves the target as
-                // it was before the failing step.
-                LOG.Debug(e.ToString());
             }
         }
 

@@ -270,7 +270,7 @@ namespace LocationAwareness.LocationAwarenessLib.LPD
         #endregion
     }
 
-    public class VpnParams
+    public partial class VpnParams
     {
         #region Fields
         private VpnType mtype;

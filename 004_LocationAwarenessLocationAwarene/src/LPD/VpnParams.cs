@@ -6,7 +6,7 @@ namespace LocationAwareness.LocationAwarenessLib.LPD
     /// <summary>
     /// Defaults describe no VPN: an empty GUID, VPN_OFF and no work domains.
     /// </summary>
-    public class VpnParams
+    public partial class VpnParams
     {
         public Guid RasGuid = Guid.Empty;
         public VpnType VpnType = VpnType.VPN_OFF;

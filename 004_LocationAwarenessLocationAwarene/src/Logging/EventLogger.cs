@@ -44,9 +44,7 @@ namespace LocationAwareness.LocationAwarenessLib.Logging
                 // CreateEventSource needs administrator rights; without them, this call or the
                 // write throws and the error is swallowed below.
                 CreateLog(source);
-                // The entry is written as Information, not Error, even though this is the error
-                // path.
-                EventLog.WriteEntry(source, msg, EventLogEntryType.Information);
+                EventLog.WriteEntry(source, msg, EventLogEntryType.Error);
             }
             catch (Exception)
             {

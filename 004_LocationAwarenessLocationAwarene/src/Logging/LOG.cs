@@ -41,7 +41,7 @@ namespace LocationAwareness.LocationAwarenessLib.Logging
     public static List<String> ImpersonationLoggerList = new List<string>();
 
     /// <summary>
-    /// Debug and Error add no prefix; only Warning prefixes its text with WARNING.
+    /// Debug adds no prefix; Warning and Error prefix their text with WARNING and ERROR.
     /// </summary>
     public static void Debug(string msg)
     {
@@ -57,7 +57,7 @@ namespace LocationAwareness.LocationAwarenessLib.Logging
 
     public static void Error(string msg)
     {
-      var formatMsg = FormatMessage(msg);
+      var formatMsg = FormatMessage(ERROR + msg);
       LogMessage(LogType.Error, formatMsg);
     }
 

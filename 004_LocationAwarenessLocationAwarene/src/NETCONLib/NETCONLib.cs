@@ -41,6 +41,22 @@ namespace NETCONLib
         new IEnumerator GetEnumerator();
     }
 
+    /// <summary>
+    /// One network connection; only passed back to the sharing manager, so no member is declared.
+    /// </summary>
+    [ComImport, TypeIdentifier, Guid("C08956A1-1CD3-11D1-B1C5-00805FC1270E")]
+    public interface INetConnection
+    {
+    }
+
+    /// <summary>
+    /// The coclass interface of INetSharingManager: what the manager created from its CLSID is cast to.
+    /// </summary>
+    [ComImport, TypeIdentifier, Guid("C08956B7-1CD3-11D1-B1C5-00805FC1270E")]
+    public interface NetSharingManager : INetSharingManager
+    {
+    }
+
     [ComImport, TypeIdentifier, Guid("C08956B7-1CD3-11D1-B1C5-00805FC1270E")]
     public interface INetSharingManager
     {

@@ -70,9 +70,8 @@ namespace LocationAwareness.LocationAwarenessLib.Task
             RegistryKey regkey = Registry.CurrentUser.OpenSubKey(REG_LSHELPER_RESPONSE);
             if (regkey != null)
             {
-                // The result is 0 when the key is absent; a missing value yields the string
-                // default, so the cast throws.
-                respValue = (int)regkey.GetValue(command,"");
+                // The result is 0 when the key or the value is absent.
+                respValue = (int)regkey.GetValue(command, 0);
                 regkey.Close();
             }
 

@@ -32,22 +32,22 @@ namespace Windows.Networking.Connectivity
 
     public class ConnectionProfile
     {
-        private NetworkConnectivityLevel mLevel;
-
-        public string ProfileName { get; internal set; }
-
-        public NetworkAdapter NetworkAdapter { get; internal set; }
-
-        public NetworkConnectivityLevel GetNetworkConnectivityLevel()
-        {
-            return mLevel;
-        }
+        private readonly NetworkConnectivityLevel mLevel;
 
         internal ConnectionProfile(string name, NetworkInterfaceType type, Guid adapter, NetworkConnectivityLevel level)
         {
             ProfileName = name;
             NetworkAdapter = new NetworkAdapter { IanaInterfaceType = (uint)type, NetworkAdapterId = adapter };
             mLevel = level;
+        }
+
+        public string ProfileName { get; }
+
+        public NetworkAdapter NetworkAdapter { get; }
+
+        public NetworkConnectivityLevel GetNetworkConnectivityLevel()
+        {
+            return mLevel;
         }
     }
 

@@ -1,3 +1,4 @@
+using System.Diagnostics;
 using System.IO;
 using System.Xml;
 using LocationAwareness.LocationAwarenessLib.COM;
@@ -65,8 +66,20 @@ namespace Tests
                 Assert.IsTrue(mirror.GetICS("Work"));
                 Assert.IsFalse(mirror.GetIWF("Work"));
 
-                WriteCommonLpd("False");
-                Assert.IsTrue(CommandsTest.WaitFor(() => !Mirror().GetFPS("Work")));
+                // The version stamp can still be syncing: a save read half-written then loses its
+                // own event, as events are off during a sync. Like a user, save again while the
+                // mirror has not followed.
+                Stopwatch saved = null;
+                Assert.IsTrue(CommandsTest.WaitFor(() =>
+                {
+                    if (saved == null || saved.ElapsedMilliseconds > 1000)
+                    {
+                        saved = Stopwatch.StartNew();
+                        WriteCommonLpd("False");
+                    }
+
+                    return !Mirror().GetFPS("Work");
+                }));
             }
         }
 

@@ -19,10 +19,11 @@ namespace Tests
         private static readonly string ServiceFolder = Path.Combine(Root, "Service");
         private string serviceFolderBefore;
 
-        private static void WriteCommonLpd(string fps)
+        private static void WriteCommonLpd(string fps, string serviceVersion = null)
         {
             File.WriteAllText(Path.Combine(LocalState, "common_lpd.xml"),
-                "<CommonLpdXml><Version>1.0</Version><Profiles>" +
+                "<CommonLpdXml><Version>1.0</Version>" +
+                (serviceVersion == null ? "" : "<ServiceVersion>" + serviceVersion + "</ServiceVersion>") + "<Profiles>" +
                 "<Profile><ProfileName>Work</ProfileName><FPS>" + fps + "</FPS><ICS>True</ICS></Profile>" +
                 "</Profiles></CommonLpdXml>");
         }
@@ -44,8 +45,14 @@ namespace Tests
         [TestCleanup]
         public void Cleanup()
         {
+            // A sync that was already running when the watcher went can still write a file while
+            // the folder is deleted: delete again until it is gone.
+            Assert.IsTrue(CommandsTest.WaitFor(() =>
+            {
+                Directory.Delete(Root, true);
+                return true;
+            }));
             LOG.FOLDER_LOCATION_AWARENESS = serviceFolderBefore;
-            Directory.Delete(Root, true);
         }
 
         [TestMethod]
@@ -79,6 +86,23 @@ namespace Tests
                     }
 
                     return !Mirror().GetFPS("Work");
+                }));
+
+                // That sync goes on to stamp the source, and the stamp's own event can be lost too.
+                // Before the folder goes, wait until the mirror follows the stamped source, saving
+                // the stamped file again while it does not. The source is never read here: a
+                // reader makes the stamp's rewrite fail and leave the file empty.
+                saved = Stopwatch.StartNew();
+                Assert.IsTrue(CommandsTest.WaitFor(() =>
+                {
+                    if (saved.ElapsedMilliseconds > 1000)
+                    {
+                        saved.Restart();
+                        WriteCommonLpd("False", version);
+                    }
+
+                    ICommonLpd followed = Mirror();
+                    return followed.GetServiceVersion() == version && !followed.GetFPS("Work");
                 }));
             }
         }

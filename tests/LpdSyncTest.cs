@@ -90,8 +90,8 @@ namespace Tests
 
                 // That sync goes on to stamp the source, and the stamp's own event can be lost too.
                 // Before the folder goes, wait until the mirror follows the stamped source, saving
-                // the stamped file again while it does not. The source is never read here: a
-                // reader makes the stamp's rewrite fail and leave the file empty.
+                // the stamped file again while it does not. The source is never read here: under
+                // Mono, a reader makes the stamp's rewrite fail on sharing after emptying the file.
                 saved = Stopwatch.StartNew();
                 Assert.IsTrue(CommandsTest.WaitFor(() =>
                 {

@@ -73,26 +73,13 @@ namespace Tests
                 Assert.IsTrue(mirror.GetICS("Work"));
                 Assert.IsFalse(mirror.GetIWF("Work"));
 
-                // The version stamp can still be syncing: a save read half-written then loses its
-                // own event, as events are off during a sync. Like a user, save again while the
-                // mirror has not followed.
-                Stopwatch saved = null;
-                Assert.IsTrue(CommandsTest.WaitFor(() =>
-                {
-                    if (saved == null || saved.ElapsedMilliseconds > 1000)
-                    {
-                        saved = Stopwatch.StartNew();
-                        WriteCommonLpd("False");
-                    }
-
-                    return !Mirror().GetFPS("Work");
-                }));
-
-                // That sync goes on to stamp the source, and the stamp's own event can be lost too.
-                // Before the folder goes, wait until the mirror follows the stamped source, saving
-                // the stamped file again while it does not. The source is never read here: under
-                // Mono, a reader makes the stamp's rewrite fail on sharing after emptying the file.
-                saved = Stopwatch.StartNew();
+                // The later change. Its own event, or the stamp's that its sync writes back, can be
+                // lost, as events are off during a sync. Before the folder goes, wait until the
+                // mirror follows the stamped source; like a user, save the stamped file again while
+                // it does not. The source is never read here: under Mono, a reader makes the
+                // stamp's rewrite fail on sharing after emptying the file.
+                WriteCommonLpd("False");
+                Stopwatch saved = Stopwatch.StartNew();
                 Assert.IsTrue(CommandsTest.WaitFor(() =>
                 {
                     if (saved.ElapsedMilliseconds > 1000)

@@ -91,6 +91,33 @@ namespace Tests
         }
 
         [TestMethod]
+        public void NetworkConnectedAfterFirstUseIsCurrent()
+        {
+            SaveWifi("Office", "Home");
+            File.AppendAllText(WifiState, "connected Home\n");
+
+            // A new domain holds NetworkTools' first use, which happens while Home is connected.
+            AppDomain domain = AppDomain.CreateDomain("first use", null, AppDomain.CurrentDomain.SetupInformation);
+            try
+            {
+                domain.DoCallBack(ConnectOfficeAfterFirstUse);
+                Assert.AreEqual("Office", domain.GetData("ssid"));
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+            }
+        }
+
+        private static void ConnectOfficeAfterFirstUse()
+        {
+            Assert.AreEqual("Home", NetworkTools.GetCurrentSsid());
+            File.AppendAllText(WifiState, "connected Office\n");
+            NetworkTools.UpdateProfileList();
+            AppDomain.CurrentDomain.SetData("ssid", NetworkTools.GetCurrentSsid());
+        }
+
+        [TestMethod]
         public void ReadWifiRadioWithoutAdapterThrows()
         {
             Assert.ThrowsExactly<ArgumentException>(() => NetworkTools.ReadWifiRadio());

@@ -33,10 +33,9 @@ namespace LocationAwareness.LocationAwarenessLib
 
 			foreach (var profile in profiles)
 			{
-				// Add throws on a repeated profile name; the caller's catch then leaves the result
-				// empty.
-				ret.Add(profile.ProfileName,
-						profile.GetNetworkConnectivityLevel());
+				// A repeated profile name keeps the level of its last profile.
+				ret[profile.ProfileName] =
+						profile.GetNetworkConnectivityLevel();
 			}
 
 			return ret;
@@ -100,7 +99,8 @@ namespace LocationAwareness.LocationAwarenessLib
 		/// so this field ends up set to the same result.
 		/// </summary>
 		private static string mCurrentSsid = InitSsid();
-		private static List<string> CurrentConnectedProfile = null;
+		// No initialiser: it would run after InitSsid and drop the connection order InitSsid kept.
+		private static List<string> CurrentConnectedProfile;
 
 		public static String GetCurrentSsid()
 		{

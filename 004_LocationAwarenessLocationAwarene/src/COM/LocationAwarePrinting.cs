@@ -130,6 +130,7 @@ namespace LocationAwareness.LocationAwarenessLib.COM
         /// <returns>Execution status.</returns>
         private bool ExecCommand(string command)
         {
+            bool succeeded = false;
             var onThread = new Action(
                     () =>
                     {
@@ -147,21 +148,21 @@ namespace LocationAwareness.LocationAwarenessLib.COM
                                 /// Disable location aware printing.
                                 SetLocationAwarePrinting(false);
                             }
+                            succeeded = true;
                         }
                         catch (Exception e)
                         {
-                            // Failures only reach the warning log, because the task has no caller
-                            // to rethrow to.
+                            // Failures are logged here and reported as false below.
                             LOG.Warning(e.ToString());
                         }
                     });
-            // The registry write runs on a worker task and is not awaited, so the caller gets true
-            // before the change is applied and even if it later fails.
+            // The registry write runs on a worker task; the caller waits for it, so it gets false
+            // when the write fails.
             var task = new System.Threading.Tasks.Task(onThread);
             task.Start();
+            task.Wait();
 
-
-            return true;
+            return succeeded;
         }
     }
 }

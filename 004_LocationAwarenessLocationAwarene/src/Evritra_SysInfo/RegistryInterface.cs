@@ -119,6 +119,7 @@ namespace LocationAwareness.LocationAwarenessLib.Evritra_SysInfo
                 {
                     RegistryKey subkey = regkey.OpenSubKey(key);
                     object valueObj = subkey.GetValue(valueKey);
+                    subkey.Close();
                     if (valueObj != null && valueObj.GetType() == typeof(string))
                     {
                         string strVar = Convert.ToString(valueObj);
@@ -144,6 +145,7 @@ namespace LocationAwareness.LocationAwarenessLib.Evritra_SysInfo
                 return false;
             }
             string strVar = (string)subkey.GetValue(VALUENAME_DEBUGLOGS, "");
+            subkey.Close();
 
             if (strVar == "true")
             {

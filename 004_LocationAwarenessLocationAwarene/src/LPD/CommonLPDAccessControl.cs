@@ -80,8 +80,11 @@ namespace LocationAwareness.LocationAwarenessLib.LPD
       finally
       {
         // Events are re-enabled in finally so that a failed access change does not leave watching
-        // off.
-        mFilewatcher.EnableRaisingEvents = true;
+        // off, unless StopWatcher or Dispose has let the watcher go meanwhile.
+        if (mFilewatcher != null)
+        {
+          mFilewatcher.EnableRaisingEvents = true;
+        }
       }
     }
 

@@ -137,13 +137,16 @@ namespace LocationAwareness.LocationAwarenessLib.LPD
 			{
 				// Raising events is switched off while the copy runs, so the sync's own file
 				// writes do not fire this handler again. The finally turns events back on even if
-				// the sync throws.
+				// the sync throws, unless Dispose has let the watcher go meanwhile.
 				this.mFilewatcher.EnableRaisingEvents = false;
 				SyncFiles();
             }
             finally
             {
-			    this.mFilewatcher.EnableRaisingEvents = true;
+                if (this.mFilewatcher != null)
+                {
+                    this.mFilewatcher.EnableRaisingEvents = true;
+                }
             }
 		}
 		
@@ -169,12 +172,14 @@ namespace LocationAwareness.LocationAwarenessLib.LPD
                 if (!FileTools.FolderExists(fileFolder))
                 {
                     LOG.Warning(WarningStrings.SYNC_LPD_NO_LOCALSTATE);
+                    start_watcher = false;
                     mIsSyncRunning = false;
                 }
                 // Check configured filename
                 else if (String.IsNullOrEmpty(mLpdFile))
                 {
                     LOG.Warning(WarningStrings.SYNC_LPD_EMPTY);
+                    start_watcher = false;
                     mIsSyncRunning = false;
                 }
                 else
@@ -196,8 +201,8 @@ namespace LocationAwareness.LocationAwarenessLib.LPD
             // initial copy the LPD to xml
             this.SyncFiles();
 
-            // This is true even when the folder is missing or the file name is empty. It is false
-            // only when setting up the watcher threw.
+            // False when the folder is missing, the file name is empty or setting up the watcher
+            // threw.
             return start_watcher;
         }
 
@@ -248,6 +253,7 @@ namespace LocationAwareness.LocationAwarenessLib.LPD
             //  
             this.mFilewatcher.Changed -= new FileSystemEventHandler(LpdFileChangedHandler);
 			this.mFilewatcher.Error-=new ErrorEventHandler(mFilewatcher_Error);
+            this.mFilewatcher.Dispose();
 
             #region create filewatcher
 

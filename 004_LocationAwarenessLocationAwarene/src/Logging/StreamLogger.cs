@@ -25,15 +25,16 @@ namespace LocationAwareness.LocationAwarenessLib.Logging
 
     private void LogOut(String sVar)
     {
-      // The existence check and creation run outside the lock.
-      if (!File.Exists(m_Logfile))
-      {
-        m_streamWriter = File.CreateText(m_Logfile);
-        m_streamWriter.Close();
-      }
-      
       lock (_object)
       {
+        // The existence check and creation run inside the lock, so a first message cannot empty
+        // the file after another thread's append.
+        if (!File.Exists(m_Logfile))
+        {
+          m_streamWriter = File.CreateText(m_Logfile);
+          m_streamWriter.Close();
+        }
+
         // The file is opened and closed on every write, so no handle stays open between messages.
         m_streamWriter = File.AppendText(m_Logfile);
         m_streamWriter.WriteLine(DateTime.Now.ToString() + " " + sVar);

@@ -70,9 +70,15 @@ namespace LocationAwareness.LocationAwarenessLib.Task
             RegistryKey regkey = Registry.CurrentUser.OpenSubKey(REG_LSHELPER_RESPONSE);
             if (regkey != null)
             {
-                // The result is 0 when the key or the value is absent.
-                respValue = (int)regkey.GetValue(command, 0);
-                regkey.Close();
+                try
+                {
+                    // The result is 0 when the key or the value is absent.
+                    respValue = (int)regkey.GetValue(command, 0);
+                }
+                finally
+                {
+                    regkey.Close();
+                }
             }
 
 

@@ -3,7 +3,7 @@ using Microsoft.Win32;
 namespace AlleRel
 {
     /// <summary>
-    /// Reads the hotspot policy key under HKLM. Neither method closes the opened key.
+    /// Reads the hotspot policy key under HKLM. Both methods close the key they open.
     /// </summary>
     class RegistryRead
     {
@@ -25,6 +25,7 @@ namespace AlleRel
             {
                 // A missing DisableSoftAP value converts to false, which leaves sharing allowed.
                 retVal = System.Convert.ToBoolean(subKey.GetValue("DisableSoftAP"));
+                subKey.Close();
                 return (!retVal);
             }
         }
@@ -48,6 +49,7 @@ namespace AlleRel
                 // The value name is read exactly as spelled here; a missing value converts to
                 // false.
                 retVal = System.Convert.ToBoolean(subKey.GetValue("InihibitSoftAPICS"));
+                subKey.Close();
                 return retVal;
             }
         }

@@ -35,8 +35,13 @@ namespace AVSupportM {
                     sFormat.LineAlignment = StringAlignment.Center;
                     // The text is centred in a fixed 640 by 480 area, so it lands around (320,
                     // 240) whatever size bg.bmp is.
-                    graphics.DrawString(inUse, new System.Drawing.Font("Tahoma", 20), System.Drawing.Brushes.White, new RectangleF(0, 0, 640, 480), sFormat);
+                    System.Drawing.Font font = new System.Drawing.Font("Tahoma", 20);
+                    graphics.DrawString(inUse, font, System.Drawing.Brushes.White, new RectangleF(0, 0, 640, 480), sFormat);
                     bitmap.Save(szTempPath + @"\bgciu.bmp");
+                    font.Dispose();
+                    sFormat.Dispose();
+                    graphics.Dispose();
+                    bitmap.Dispose();
                 }
 
                 // Shuts down on every argument path, whether or not the picture was made.

@@ -8,7 +8,7 @@ using Microsoft.VisualStudio.TestTools.UnitTesting;
 namespace Tests
 {
     /// <summary>
-    /// 004: commands built, dispatched to the interpreter and run.
+    /// LocationAwarenessLib: commands built, dispatched to the interpreter and run.
     /// </summary>
     [TestClass]
     public class CommandsTest

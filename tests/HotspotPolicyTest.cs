@@ -5,7 +5,7 @@ using Microsoft.VisualStudio.TestTools.UnitTesting;
 namespace Tests
 {
     /// <summary>
-    /// 003: the hotspot policy under HKLM, as the service response carries it.
+    /// AlleRel: the hotspot policy under HKLM, as the service response carries it.
     /// </summary>
     [TestClass]
     public class HotspotPolicyTest

@@ -7,7 +7,7 @@ using Microsoft.VisualStudio.TestTools.UnitTesting;
 namespace Tests
 {
     /// <summary>
-    /// 004: LOG to its loggers, and the localized messages.
+    /// LocationAwarenessLib: LOG to its loggers, and the localized messages.
     /// </summary>
     [TestClass]
     public class LoggingTest

@@ -9,7 +9,7 @@ using Microsoft.VisualStudio.TestTools.UnitTesting;
 namespace Tests
 {
     /// <summary>
-    /// 004: the common LPD in the package's LocalState folder, mirrored to the service's folder.
+    /// LocationAwarenessLib: the common LPD in the package's LocalState folder, mirrored to the service's folder.
     /// </summary>
     [TestClass]
     public class LpdSyncTest

@@ -9,7 +9,7 @@ using Microsoft.VisualStudio.TestTools.UnitTesting;
 namespace Tests
 {
     /// <summary>
-    /// 004: usage events, sent only while the settings package's LocalState folder holds metric.dat.
+    /// LocationAwarenessLib: usage events, sent only while the settings package's LocalState folder holds metric.dat.
     /// </summary>
     [TestClass]
     public class MetricsTest

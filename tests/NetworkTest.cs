@@ -9,7 +9,7 @@ using Microsoft.VisualStudio.TestTools.UnitTesting;
 namespace Tests
 {
     /// <summary>
-    /// 004: network identity on this machine's interfaces, and Wi-Fi control of the adapter stand-in.
+    /// LocationAwarenessLib: network identity on this machine's interfaces, and Wi-Fi control of the adapter stand-in.
     /// </summary>
     [TestClass]
     public class NetworkTest

@@ -6,7 +6,7 @@ using Microsoft.Win32;
 namespace Tests
 {
     /// <summary>
-    /// 004: the manual paper display mode, applied and read through the settings helper (stand-in
+    /// LocationAwarenessLib: the manual paper display mode, applied and read through the settings helper (stand-in
     /// rundll32.exe beside the tests).
     /// </summary>
     [TestClass]

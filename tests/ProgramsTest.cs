@@ -7,7 +7,7 @@ using Microsoft.VisualStudio.TestTools.UnitTesting;
 namespace Tests
 {
     /// <summary>
-    /// 001 MultimodeMC and 002 KeepAwake, started through their own Main.
+    /// MultimodeMC and KeepAwake, started through their own Main.
     /// </summary>
     [TestClass]
     public class ProgramsTest

@@ -5,7 +5,7 @@ using Microsoft.Win32;
 namespace Tests
 {
     /// <summary>
-    /// 004: what the library tells of the machine, from the registry and the culture.
+    /// LocationAwarenessLib: what the library tells of the machine, from the registry and the culture.
     /// </summary>
     [TestClass]
     public class SystemInfoTest

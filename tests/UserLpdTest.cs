@@ -6,7 +6,7 @@ using Microsoft.VisualStudio.TestTools.UnitTesting;
 namespace Tests
 {
     /// <summary>
-    /// 004: a user's location profile, read from the user LPD file for the current network.
+    /// LocationAwarenessLib: a user's location profile, read from the user LPD file for the current network.
     /// </summary>
     [TestClass]
     public class UserLpdTest

@@ -715,7 +715,7 @@ namespace LocationAwareness.LocationAwarenessLib
 			char[] chars = addr.ToString().ToCharArray();
 			int len = chars.Length;
 			string ret = string.Empty;
-			string delimter = @"-";
+			string delimiter = @"-";
 
 			int charIndex = 0;
 			for (int index = len; index > 0; index--)
@@ -725,7 +725,7 @@ namespace LocationAwareness.LocationAwarenessLib
 				// Generates Mac address like 00-0f-43-e3-69-68.
 				if (((index) % 2 != 0) && (index > 1))
 				{
-					ret += delimter;
+					ret += delimiter;
 				}
 
 				charIndex++;

@@ -91,11 +91,11 @@ namespace LocationAwareness.LocationAwarenessLib.COM
             string Key = "Disabled";
             // OpenSubKey returns null when the key is missing, and the cast on the next line then
             // fails.
-            RegistryKey x = Registry.CurrentUser.OpenSubKey(Path);
+            RegistryKey regkey = Registry.CurrentUser.OpenSubKey(Path);
             // The value must be stored as a DWORD; a missing value or another type makes this cast
             // throw.
-            var value = (int)x.GetValue(Key);
-            x.Close();
+            var value = (int)regkey.GetValue(Key);
+            regkey.Close();
             // The registry value means "disabled", so it is inverted here: 0 reads as enabled,
             // anything else as disabled.
             if (value != 0)
@@ -117,10 +117,10 @@ namespace LocationAwareness.LocationAwarenessLib.COM
             string Path = @"Printers\Defaults";
             string Key = "Disabled";
             // Opened writable; the key must already exist, since OpenSubKey does not create it.
-            RegistryKey x = Registry.CurrentUser.OpenSubKey(Path, true);
+            RegistryKey regkey = Registry.CurrentUser.OpenSubKey(Path, true);
             // Inverted to match the "Disabled" value: enable writes 0, disable writes 1.
-            x.SetValue(Key, enable ? 0 : 1);
-            x.Close();
+            regkey.SetValue(Key, enable ? 0 : 1);
+            regkey.Close();
         }
 
         /// <summary>

@@ -13,7 +13,7 @@ namespace LocationAwareness.LocationAwarenessLib.Logging
     /// The lock object is static, so appends from all instances in this process are serialized, not
     /// just appends to one file.
     /// </summary>
-    private static Object _object = new Object();
+    private static Object _lock = new Object();
     StreamWriter m_streamWriter;
     String m_Logfile;
 
@@ -23,9 +23,9 @@ namespace LocationAwareness.LocationAwarenessLib.Logging
       m_Logfile = filename;
     }
 
-    private void LogOut(String sVar)
+    private void LogOut(String msg)
     {
-      lock (_object)
+      lock (_lock)
       {
         // The existence check and creation run inside the lock, so a first message cannot empty
         // the file after another thread's append.
@@ -37,7 +37,7 @@ namespace LocationAwareness.LocationAwarenessLib.Logging
 
         // The file is opened and closed on every write, so no handle stays open between messages.
         m_streamWriter = File.AppendText(m_Logfile);
-        m_streamWriter.WriteLine(DateTime.Now.ToString() + " " + sVar);
+        m_streamWriter.WriteLine(DateTime.Now.ToString() + " " + msg);
         m_streamWriter.Close();
       }
         

@@ -21,7 +21,7 @@ namespace LocationAwareness.LocationAwarenessLib.Task
         private static string REG_AUTO_PREFERRED = "AutoPreferred";
 
         private const string FILENAME_LSHELPER = "LSHelperDLL.dll";
-        private const string FOLDER_SETTINGS_SERVICCE = @"Evritra\SettingsDependency";
+        private const string FOLDER_SETTINGS_SERVICE = @"Evritra\SettingsDependency";
 
         private const string LSHELPER_COMMAND_GET_PAPERDISPLAY_CAPABILITY = "GetPaperDisplayCapability";
         private const string LSHELPER_COMMAND_SWITCH_PAPERDISPLAY_MODE = "SwitchPaperDisplayMode";
@@ -46,10 +46,10 @@ namespace LocationAwareness.LocationAwarenessLib.Task
             Logging.LOG.LogExit();
         }
 
-        private int RunLSHelperCommnad(string command,string args)
+        private int RunLSHelperCommand(string command,string args)
         {
             string path = Environment.ExpandEnvironmentVariables("%systemdrive%\\Program Files");
-            path = FileTools.AddBackslash(path) + FileTools.AddBackslash(FOLDER_SETTINGS_SERVICCE) + "x86\\" + FILENAME_LSHELPER;
+            path = FileTools.AddBackslash(path) + FileTools.AddBackslash(FOLDER_SETTINGS_SERVICE) + "x86\\" + FILENAME_LSHELPER;
 
             Process p = new Process();
             p.StartInfo.UseShellExecute = false;
@@ -87,7 +87,7 @@ namespace LocationAwareness.LocationAwarenessLib.Task
 
         private bool IsPaperDisplaySupported()
         {
-            int status = RunLSHelperCommnad(LSHELPER_COMMAND_GET_PAPERDISPLAY_CAPABILITY, "");
+            int status = RunLSHelperCommand(LSHELPER_COMMAND_GET_PAPERDISPLAY_CAPABILITY, "");
             // Only manual-capable answers count; AUTO and BOTH_AUTO_PREFERRED report manual
             // switching as unsupported.
             if (status == (int)(enumPaperDisplayCapability.MANUAL) ||
@@ -123,7 +123,7 @@ namespace LocationAwareness.LocationAwarenessLib.Task
                
                 // The raw mode string, not the parsed number, is passed to the helper, so a value
                 // like "+3" parses here but reaches the helper unchanged.
-                RunLSHelperCommnad(LSHELPER_COMMAND_SWITCH_PAPERDISPLAY_MODE, mManualPaperDisplayMode);
+                RunLSHelperCommand(LSHELPER_COMMAND_SWITCH_PAPERDISPLAY_MODE, mManualPaperDisplayMode);
             }
             catch (Exception ex)
             {
@@ -134,7 +134,7 @@ namespace LocationAwareness.LocationAwarenessLib.Task
         public string GetManualPaperDisplay()
         {
             // Returns "0" when the helper wrote no answer.
-            return RunLSHelperCommnad(LSHELPER_COMMAND_GET_MANUAL_PAPERDISPLAY_MODE, "").ToString();
+            return RunLSHelperCommand(LSHELPER_COMMAND_GET_MANUAL_PAPERDISPLAY_MODE, "").ToString();
         }
 
     }

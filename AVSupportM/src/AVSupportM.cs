@@ -15,7 +15,7 @@ namespace AVSupportM {
     public partial class App : Application {
         protected override void OnStartup(StartupEventArgs e) {
             if (e.Args.Length > 0) {
-                string cmdLine = (string)e.Args.GetValue(0);
+                string cmdLine = e.Args[0];
 
                 // The native call must not write more than 1024 characters.
                 StringBuilder szPath = new StringBuilder(1024);

@@ -18,8 +18,7 @@ namespace LocationAwareness.LocationAwarenessLib
 		{
 			get
 			{
-				float cpuUsage = 0.0f;
-				return cpuUsage;
+				return 0.0f;
 			}
 		}
 

@@ -19,13 +19,13 @@ namespace MultimodeMC
             string _szMode;
             // Expects at least three arguments: posture code first, time in the previous posture
             // third; args[1] is never read.
-            String _szTimeInMode = args[2].ToString();
+            String _szTimeInMode = args[2];
             // The reported version is this executable's assembly version.
             String _szVersion = Assembly.GetExecutingAssembly().GetName().Version.ToString();
 
             // Posture codes 1 to 5 map to names; any other value is reported as UNKNOWN rather
             // than rejected.
-            switch (args[0].ToString())
+            switch (args[0])
             {
                 case "1":
                     _szMode = "LAPTOP";

@@ -15,13 +15,6 @@ namespace Evritra.QualityStats
         EventSuccessfullySent
     }
 
-    /// <summary>
-    /// One custom event variable.
-    /// </summary>
-    public class eVarElement
-    {
-    }
-
     public class EvritraQualityStats
     {
         /// <summary>

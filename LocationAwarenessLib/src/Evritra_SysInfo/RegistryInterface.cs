@@ -59,9 +59,7 @@ namespace LocationAwareness.LocationAwarenessLib.Evritra_SysInfo
             {
                 Assembly assembly = Assembly.GetExecutingAssembly();
                 FileVersionInfo fvi = FileVersionInfo.GetVersionInfo(assembly.Location);
-                string strVar = fvi.FileVersion.ToString();
-
-                return strVar;
+                return fvi.FileVersion.ToString();
             }
             catch (Exception )
             {
@@ -71,40 +69,33 @@ namespace LocationAwareness.LocationAwarenessLib.Evritra_SysInfo
 
         public static string GetMachineType()
         {
-            string strVar = GetString(Registry.LocalMachine, SUBKEY_BIOS, VALUE_MACHINETYPE);
-           return strVar;
+            return GetString(Registry.LocalMachine, SUBKEY_BIOS, VALUE_MACHINETYPE);
          }
 
         public static EvritraBrand GetBrand()
         {
-            string strVar = GetSystemFamily();
-            EvritraBrand enumVar = EvritraBrand.Parse(strVar);
-            return enumVar;
+            return EvritraBrand.Parse(GetSystemFamily());
         }
 
         public static string GetSubBrand()
         {
-            string strVar = GetSystemFamily();
-            string[] splitFamily = strVar.Split(new char[] { ' ' });
+            string[] splitFamily = GetSystemFamily().Split(new char[] { ' ' });
             return splitFamily[0];
         }
 
         public static string GetCountry()
         {
-            string strVar = RegionInfo.CurrentRegion.Name;
-            return strVar;
+            return RegionInfo.CurrentRegion.Name;
         }
 
         public static string GetLocale()
         {
-            string strVar = CultureInfo.CurrentCulture.TwoLetterISOLanguageName;
-            return strVar;
+            return CultureInfo.CurrentCulture.TwoLetterISOLanguageName;
         }
 
         public static string GetSystemFamily()
         {
-            string strVar = GetString(Registry.LocalMachine, SUBKEY_BIOS, VALUE_FAMILY);
-            return strVar;
+            return GetString(Registry.LocalMachine, SUBKEY_BIOS, VALUE_FAMILY);
         }
 
         private static string GetString(RegistryKey regkey, string key, string valueKey)
@@ -122,8 +113,7 @@ namespace LocationAwareness.LocationAwarenessLib.Evritra_SysInfo
                     subkey.Close();
                     if (valueObj != null && valueObj.GetType() == typeof(string))
                     {
-                        string strVar = Convert.ToString(valueObj);
-                        return strVar;
+                        return Convert.ToString(valueObj);
                     }
                 }
             }
@@ -144,10 +134,10 @@ namespace LocationAwareness.LocationAwarenessLib.Evritra_SysInfo
             {
                 return false;
             }
-            string strVar = (string)subkey.GetValue(VALUENAME_DEBUGLOGS, "");
+            string debugLogs = (string)subkey.GetValue(VALUENAME_DEBUGLOGS, "");
             subkey.Close();
 
-            if (strVar == "true")
+            if (debugLogs == "true")
             {
                 return true;
             }

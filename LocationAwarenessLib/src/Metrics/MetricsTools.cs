@@ -63,8 +63,7 @@ namespace LocationAwareness.LocationAwarenessLib.Metrics
 
 			try
 			{
-				Evritra.QualityStats.EvritraQualityStats evritraQualityStats = null;
-				evritraQualityStats = new Evritra.QualityStats.EvritraQualityStats(Constants.STR_APPNAME,
+				Evritra.QualityStats.EvritraQualityStats evritraQualityStats = new Evritra.QualityStats.EvritraQualityStats(Constants.STR_APPNAME,
 				Evritra_SysInfo.RegistryInterface.GetAppVersion(),
 				Constants.STR_INSTALLFOLDER,
 				Constants.STR_APPID,
@@ -76,8 +75,6 @@ namespace LocationAwareness.LocationAwarenessLib.Metrics
 				if (evritraQualityStats != null)
 				{
 					Dictionary<string, string> eVarDictionary = new Dictionary<string, string>();
-					
-					List<Evritra.QualityStats.eVarElement> eventVars = new List<Evritra.QualityStats.eVarElement>();
 
 					// Duplicate variable IDs in eVars make Dictionary.Add throw, which the catch
 					// below swallows, so the whole event is dropped.
@@ -92,21 +89,21 @@ namespace LocationAwareness.LocationAwarenessLib.Metrics
 					switch (status)
 					{
 						case Evritra.QualityStats.LogEventStatus.EventCached:
-							LocationAwareness.LocationAwarenessLib.Logging.LOG.Debug("Metric Cached.");
+							LaLogging.LOG.Debug("Metric Cached.");
 							break;
 						case Evritra.QualityStats.LogEventStatus.EventNotSent:
-							LocationAwareness.LocationAwarenessLib.Logging.LOG.Debug("Metric NotSent.");
+							LaLogging.LOG.Debug("Metric NotSent.");
 							break;
 						case Evritra.QualityStats.LogEventStatus.EventSuccessfullySent:
-							LocationAwareness.LocationAwarenessLib.Logging.LOG.Debug("Metric SuccessfullySent.");
+							LaLogging.LOG.Debug("Metric SuccessfullySent.");
 							break;
 					}
-					LocationAwareness.LocationAwarenessLib.Logging.LOG.Debug("Metric LogEventWaited.");
+					LaLogging.LOG.Debug("Metric LogEventWaited.");
 				}
 			}
 			catch
 			{
-				LocationAwareness.LocationAwarenessLib.Logging.LOG.Debug("Metric exception occur.");
+				LaLogging.LOG.Debug("Metric exception occur.");
 			}
 
 			// Logged on every path past the marker check, including after an exception.

@@ -14,7 +14,7 @@ namespace LocationAwareness.LocationAwarenessLib.COM
         [TestMethod]
         public void TestCode()
         {
-            string commandString = "CHECK_ADMIN";
+            string commandString = InterpretCommand.CHECK_ADMIN;
             InterpretCommand interp = new InterpretCommand();
             // Only checks that a result comes back for CHECK_ADMIN, not what the result holds.
             var output = interp.ReadCommand(commandString);

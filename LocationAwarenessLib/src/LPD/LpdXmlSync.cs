@@ -90,8 +90,7 @@ namespace LocationAwareness.LocationAwarenessLib.LPD
         private bool mIsSyncRunning = false;
         private readonly object mSyncLock = new object();
 		/// <summary>
-		/// This name is the watcher filter. SyncFiles and GetLpd build their paths from the same
-		/// literal, so all three must agree.
+		/// This name is the watcher filter, and SyncFiles and GetLpd build their paths from it.
 		/// </summary>
 		private String mLpdFile = "common_lpd.xml";
 
@@ -304,7 +303,7 @@ namespace LocationAwareness.LocationAwarenessLib.LPD
                     String syncing_target = CommonLPD.XML_PATH;
 
                     // Source in LocalState
-                    String syncing_source = FileTools.AddBackslash(this.mSourceFolder) + "common_lpd.xml";
+                    String syncing_source = FileTools.AddBackslash(this.mSourceFolder) + mLpdFile;
 
                     // A missing source is not an error. The target is left untouched.
                     if (!FileTools.FileExists(syncing_source))
@@ -354,7 +353,7 @@ namespace LocationAwareness.LocationAwarenessLib.LPD
         {
             // This reads the file in the source folder, not the copy at CommonLPD.XML_PATH.
             String lpdXml = FileTools.AddBackslash(this.mSourceFolder) + 
-				"common_lpd.xml";
+				mLpdFile;
 
             ICommonLpd lpd = new CommonLpdXml(lpdXml);
             return lpd;

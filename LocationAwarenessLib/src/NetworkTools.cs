@@ -224,7 +224,7 @@ namespace LocationAwareness.LocationAwarenessLib
 							  "], level = [" + profile.GetNetworkConnectivityLevel() +
 							  "], prevlevel = [" + prevLevel + "]");
 
-				// Fix the wrongly updating ssidsCurrentProfile when profile.Level and prevLevel
+				// Fix the wrongly updating CurrentConnectedProfile when profile.Level and prevLevel
 				// are both None.
 				int indexFound = -1;
 				if (CurrentConnectedProfile == null)

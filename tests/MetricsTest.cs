@@ -21,6 +21,7 @@ namespace Tests
             new MetricsTools.MetricsVars((int)MetricsTools.VariableID.LocationProfileStatus, "On")
         };
 
+        [TestInitialize]
         [TestCleanup]
         public void Cleanup()
         {

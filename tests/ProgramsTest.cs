@@ -21,6 +21,7 @@ namespace Tests
             typeof(MultimodeMC.Constants).Assembly.EntryPoint.Invoke(null, new object[] { args });
         }
 
+        [TestInitialize]
         [TestCleanup]
         public void Cleanup()
         {
